@@ -27,7 +27,7 @@ namespace Dalnebex.GMailSwitcher
         /// The program folder is Program Files\company\program. Uninstall deletes both levels, the
         /// inner one first.
         /// </summary>
-        internal static readonly string SWITCHER_PROGRAM_PATH = String.Format("{0}\\{1}\\{2}", Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles).TrimEnd('\\'), COMPANY_NAME, PROGRAM_DIR_NAME);
+        internal static readonly string SWITCHER_PROGRAM_PATH = String.Format("{0}\\{1}\\{2}", (Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles).Length != 0 ? Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles) : Environment.GetEnvironmentVariable("ProgramFiles")).TrimEnd('\\'), COMPANY_NAME, PROGRAM_DIR_NAME);
         internal static readonly string PROGRAM_OPEN_GMAIL = SWITCHER_PROGRAM_PATH + "\\OpenGMail.exe";
         internal static readonly string PROGRAM_INTEROP_DLL = SWITCHER_PROGRAM_PATH + "\\Interop.SHDocVw.dll";
 

@@ -45,7 +45,9 @@ namespace Dalnebex.GMailSwitcher
             // ProgramFiles follows the process bitness, so a 32-bit host resolves to the x86
             // folder on 64-bit Windows.
             SWITCHER_PROGRAM_PATH = string.Format(@"{0}\{1}\{2}",
-                                       Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles).TrimEnd('\\'),
+                                       (Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles).Length != 0
+                                            ? Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles)
+                                            : Environment.GetEnvironmentVariable("ProgramFiles")).TrimEnd('\\'),
                                        COMPANY_NAME,
                                        PROGRAM_DIR_NAME);
 
