@@ -7,7 +7,7 @@ public class AccountDataTests
     [Fact]
     public void SavedAccountsComeBackInOrderWithNoPlainUserNameOrPassword()
     {
-        using (new SettingsFile(Consts.SETTING_FILE_PATH))
+        using (new PutBackFile(Consts.SETTING_FILE_PATH))
         {
             AccountData saved = new AccountData();
             saved.AddData("Work", "worker@example.com", "w0rk-pass", "example.com");
