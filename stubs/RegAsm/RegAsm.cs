@@ -3,6 +3,7 @@
 // class with a public parameterless constructor; RegAsm /u "path" deletes those keys. A file that
 // is missing or is no assembly gives a message on stderr and a non-zero exit.
 using System;
+using System.IO;
 using System.Reflection;
 using Microsoft.Win32;
 
@@ -12,6 +13,12 @@ static class RegAsm
     {
         bool unregister = args[0] == "/u";
         string path = args[args.Length - 1];
+        // The assembly's own references load from its folder.
+        AppDomain.CurrentDomain.AssemblyResolve += (sender, e) =>
+        {
+            string candidate = Path.Combine(Path.GetDirectoryName(Path.GetFullPath(path)), new AssemblyName(e.Name).Name + ".dll");
+            return File.Exists(candidate) ? Assembly.LoadFrom(candidate) : null;
+        };
         try
         {
             foreach (Type type in Assembly.LoadFrom(path).GetExportedTypes())

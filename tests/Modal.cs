@@ -69,8 +69,9 @@ public static class Modal
         return (T)form.Controls.Find(name, true).Single();
     }
 
+    /// <summary>Clicks the button that gives the result; Mono's message box names its Yes button by text alone.</summary>
     public static void Click(Form form, DialogResult result)
     {
-        form.Controls.OfType<Button>().First(b => b.DialogResult == result).PerformClick();
+        form.Controls.OfType<Button>().First(b => b.DialogResult == result || b.Text == result.ToString()).PerformClick();
     }
 }
