@@ -47,21 +47,12 @@ public class ToolbarTests
     [Fact]
     public void StartListsTheSavedAccountsAboveTheFixedItemsAndPaints()
     {
-        Exception paintFailure = null;
-        ThreadExceptionEventHandler onFailure = (sender, e) => paintFailure = paintFailure ?? e.Exception;
-        Application.ThreadException += onFailure;
         using (TwoAccounts())
-        using (Form host = new Form())
         {
             GMailSwitcher toolbar = new GMailSwitcher();
-            host.Controls.Add(toolbar);
-            host.Show();
-            for (int i = 0; i < 10; i++) { Application.DoEvents(); Thread.Sleep(30); }
-
             Assert.Equal(Accounts("Work", "Home"), MenuTexts(toolbar));
+            Assert.Null(Band.ShowAndPaint(toolbar));
         }
-        Application.ThreadException -= onFailure;
-        Assert.Null(paintFailure);
     }
 
     [Fact]
