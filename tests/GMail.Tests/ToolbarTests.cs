@@ -30,10 +30,7 @@ public class ToolbarTests : IDisposable
     {
         toolbar.Dispose();
         settings.Dispose();
-        foreach (IWebBrowser2 window in new ShellWindowsClass())
-        {
-            window.Quit();
-        }
+        Browser.CloseAll();
     }
 
     private ToolStripItemCollection Menu
@@ -97,23 +94,9 @@ public class ToolbarTests : IDisposable
     [Fact]
     public void AccountClosesGmailWindowsPostsTheLoginAndReturnsOnceLoaded()
     {
-        InternetExplorerClass gmail = new InternetExplorerClass();
-        object url = "https://mail.google.com/mail/", none = null;
-        gmail.Navigate2(ref url, ref none, ref none, ref none, ref none);
+        Browser.OpenWindowOn("https://mail.google.com/mail/");
 
-        TextWriter console = Console.Out;
-        StringWriter output = new StringWriter();
-        Console.SetOut(output);
-        try
-        {
-            ClickMenu("Work");
-        }
-        finally
-        {
-            Console.SetOut(console);
-        }
-
-        string[] lines = output.ToString().Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries).Select(l => l.Split(new[] { ' ' }, 2)[1].TrimEnd('\r')).ToArray();
+        string[] lines = Browser.Printed(() => ClickMenu("Work")).Select(l => l.Split(new[] { ' ' }, 2)[1]).ToArray();
         Assert.Equal(new[]
         {
             "Quit https://mail.google.com/mail/",

@@ -1,9 +1,6 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Text.RegularExpressions;
-using SHDocVw;
 using Xunit;
 
 /// <summary>The helper OpenGMail.exe, run through its own Main on the Internet Explorer stand-in.</summary>
@@ -11,21 +8,9 @@ public class HelperTests : IDisposable
 {
     private const string Header = "headers=[Content-Type: application/x-www-form-urlencoded]";
 
-    /// <summary>Runs the helper and returns what the stand-in printed, each line as "IE#n what".</summary>
     private static string[] RunHelper(params string[] args)
     {
-        TextWriter console = Console.Out;
-        StringWriter output = new StringWriter();
-        Console.SetOut(output);
-        try
-        {
-            Assembly.Load("OpenGmail").EntryPoint.Invoke(null, new object[] { args });
-        }
-        finally
-        {
-            Console.SetOut(console);
-        }
-        return output.ToString().Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries).Select(l => l.TrimEnd('\r')).ToArray();
+        return Browser.Printed(() => Assembly.Load("OpenGmail").EntryPoint.Invoke(null, new object[] { args }));
     }
 
     /// <summary>The lines without their window numbers, and whether they all name one window.</summary>
@@ -35,20 +20,9 @@ public class HelperTests : IDisposable
         return lines.Select(l => l.Substring(l.IndexOf(' ') + 1)).ToArray();
     }
 
-    private static string OpenWindowOn(string url)
-    {
-        InternetExplorerClass window = new InternetExplorerClass();
-        object target = url, none = null;
-        window.Navigate2(ref target, ref none, ref none, ref none, ref none);
-        return window.LocationURL;
-    }
-
     public void Dispose()
     {
-        foreach (IWebBrowser2 window in new ShellWindowsClass())
-        {
-            window.Quit();
-        }
+        Browser.CloseAll();
     }
 
     [Fact]
@@ -85,13 +59,13 @@ public class HelperTests : IDisposable
     [Fact]
     public void AnOpenWindowIsReusedOnlyForItsOwnDomainOrForPlainGmail()
     {
-        OpenWindowOn("https://mail.google.com/a/example.com/");
+        Browser.OpenWindowOn("https://mail.google.com/a/example.com/");
 
         Assert.DoesNotContain("new window", OneWindow(RunHelper("bob", "secret", "example.com")));
         Assert.Contains("new window", OneWindow(RunHelper("bob", "secret", "example.co")));
 
-        Dispose();
-        OpenWindowOn("https://mail.google.com/mail/");
+        Browser.CloseAll();
+        Browser.OpenWindowOn("https://mail.google.com/mail/");
         Assert.DoesNotContain("new window", OneWindow(RunHelper("alice@gmail.com", "secret")));
     }
 }
