@@ -1,10 +1,12 @@
 // Stand-in for Interop.SHDocVw, Internet Explorer's automation library; there is no browser on
 // this machine. The windows are those opened in this process and not quit. Each call that changes
-// a window prints one line on standard output. Nothing is fetched: a navigation is busy and
+// a window prints one line on standard output, and appends it to the file that the SHDOCVW_LOG
+// environment variable names, if set. Nothing is fetched: a navigation is busy and
 // loading at first and completes by itself a short moment later.
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.IO;
 using System.Runtime.InteropServices;
 using System.Text;
 
@@ -115,7 +117,13 @@ namespace SHDocVw
 
         private void Print(string what)
         {
-            Console.WriteLine("IE#{0} {1}", number, what);
+            string line = string.Format("IE#{0} {1}", number, what);
+            Console.WriteLine(line);
+            string log = Environment.GetEnvironmentVariable("SHDOCVW_LOG");
+            if (!string.IsNullOrEmpty(log))
+            {
+                File.AppendAllText(log, line + Environment.NewLine);
+            }
         }
     }
 }

@@ -130,37 +130,47 @@ public class ToolbarTests
     }
 
     [Fact]
-    public void AccountStartsTheInstalledHelperWithQuotedArgumentsAndTheDomainOnlyWhenSet()
+    public void AccountStartsTheInstalledHelperWhichLogsInWithTheDomainOnlyWhenSet()
     {
-        string helper = Consts.PROGRAM_OPEN_GMAIL.Replace('\\', '/');
-        string record = Path.Combine(Path.GetDirectoryName(helper), "arguments.txt");
+        string installed = Consts.SWITCHER_PROGRAM_PATH.Replace('\\', '/');
+        string built = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../out/ProgramFiles");
+        string log = Environment.GetEnvironmentVariable("SHDOCVW_LOG");
         using (TwoAccounts())
-        using (new PutBackFile(helper, "#!/bin/sh", "printf '%s\\n' \"$#\" \"$@\" > '" + record + "'"))
+        using (new PutBackFile(log))
+        using (new PutBackFile(Path.Combine(installed, "OpenGMail.exe")))
+        using (new PutBackFile(Path.Combine(installed, "Interop.SHDocVw.dll")))
         using (GMailSwitcher toolbar = new GMailSwitcher())
         {
-            Process.Start("chmod", "+x " + helper).WaitForExit();
-            try
+            File.Copy(Path.Combine(built, "OpenGmail.exe"), Path.Combine(installed, "OpenGMail.exe"), true);
+            File.Copy(Path.Combine(built, "Interop.SHDocVw.dll"), Path.Combine(installed, "Interop.SHDocVw.dll"), true);
+
+            Assert.Equal(new[]
             {
-                Assert.Equal(new[] { "3", "worker@example.com", "w0rk pass", "example.com" }, StartHelper(toolbar, "Work", record));
-                Assert.Equal(new[] { "2", "home.user@gmail.com", "h0me" }, StartHelper(toolbar, "Home", record));
-            }
-            finally
+                "IE#1 new window",
+                "IE#1 Navigate2 https://www.google.com/a/example.com/LoginAction2?service=mail headers=[Content-Type: application/x-www-form-urlencoded] "
+                    + "post=[Email=worker%40example.com&Passwd=w0rk%20pass&PersistentCookie=yes&continue=https://mail.google.com/hosted/example.com/]",
+                "IE#1 Visible True"
+            }, StartHelper(toolbar, "Work", log));
+            Assert.Equal(new[]
             {
-                File.Delete(record);
-            }
+                "IE#1 new window",
+                "IE#1 Navigate2 https://www.google.com/accounts/ServiceLoginAuth?service=mail headers=[Content-Type: application/x-www-form-urlencoded] "
+                    + "post=[Email=home.user%40gmail.com&Passwd=h0me&PersistentCookie=yes&continue=https://mail.google.com/mail]",
+                "IE#1 Visible True"
+            }, StartHelper(toolbar, "Home", log));
         }
     }
 
-    private static string[] StartHelper(GMailSwitcher toolbar, string title, string record)
+    /// <summary>Clicks an account and returns the lines that the helper's browser adds to the log.</summary>
+    private static string[] StartHelper(GMailSwitcher toolbar, string title, string log)
     {
-        File.Delete(record);
+        int before = File.ReadAllLines(log).Length;
         ClickMenu(toolbar, title);
-        for (int wait = 0; wait < 100 && !File.Exists(record); wait++)
+        for (int wait = 0; wait < 200 && !File.ReadAllLines(log).Skip(before).Any(l => l.EndsWith("Visible True")); wait++)
         {
             Thread.Sleep(50);
         }
-        Thread.Sleep(100);
-        return File.ReadAllLines(record);
+        return File.ReadAllLines(log).Skip(before).ToArray();
     }
 
     [Fact]
