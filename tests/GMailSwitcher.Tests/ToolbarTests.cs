@@ -132,17 +132,18 @@ public class ToolbarTests
     [Fact]
     public void AccountStartsTheInstalledHelperWhichLogsInWithTheDomainOnlyWhenSet()
     {
-        string installed = Consts.SWITCHER_PROGRAM_PATH.Replace('\\', '/');
+        string helper = Consts.PROGRAM_OPEN_GMAIL.Replace('\\', '/');
+        string interop = Consts.PROGRAM_INTEROP_DLL.Replace('\\', '/');
         string built = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../out/ProgramFiles");
         string log = Environment.GetEnvironmentVariable("SHDOCVW_LOG");
         using (TwoAccounts())
         using (new PutBackFile(log))
-        using (new PutBackFile(Path.Combine(installed, "OpenGMail.exe")))
-        using (new PutBackFile(Path.Combine(installed, "Interop.SHDocVw.dll")))
+        using (new PutBackFile(helper))
+        using (new PutBackFile(interop))
         using (GMailSwitcher toolbar = new GMailSwitcher())
         {
-            File.Copy(Path.Combine(built, "OpenGmail.exe"), Path.Combine(installed, "OpenGMail.exe"), true);
-            File.Copy(Path.Combine(built, "Interop.SHDocVw.dll"), Path.Combine(installed, "Interop.SHDocVw.dll"), true);
+            File.Copy(Path.Combine(built, "OpenGmail.exe"), helper, true);
+            File.Copy(Path.Combine(built, "Interop.SHDocVw.dll"), interop, true);
 
             Assert.Equal(new[]
             {
