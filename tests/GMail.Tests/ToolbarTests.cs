@@ -53,6 +53,9 @@ public class ToolbarTests : IDisposable
     {
         Assert.Equal(new[] { "Work", "Home" }.Concat(FixedItems), MenuTexts());
         Assert.Null(Band.ShowAndPaint(toolbar));
+
+        File.WriteAllLines(SettingFile, new[] { "Broken,not base64,x" }.Concat(File.ReadAllLines(SettingFile)));
+        Assert.Equal(new[] { "Work", "Home" }, AccountData.LoadEncryptedData(SettingFile).TitleArray);
     }
 
     [Fact]
@@ -64,13 +67,13 @@ public class ToolbarTests : IDisposable
             Modal.Find<TextBox>(dialog, "txtName").Text = "club@gmail.com";
             Modal.Find<TextBox>(dialog, "txtPassword").Text = "c1ub";
             okWithoutTitle = Modal.Find<Button>(dialog, "btnOK").Enabled;
-            Modal.Find<TextBox>(dialog, "txtTitle").Text = "Club";
+            Modal.Find<TextBox>(dialog, "txtTitle").Text = "Club, Tuesdays";
             Modal.Click(dialog, DialogResult.OK);
         });
 
         Assert.False(okWithoutTitle);
-        Assert.Equal(new[] { "Work", "Home", "Club" }.Concat(FixedItems), MenuTexts());
-        Assert.Equal(new[] { "Club", "club@gmail.com", "c1ub" }, AccountData.LoadEncryptedData(SettingFile)[2]);
+        Assert.Equal(new[] { "Work", "Home", "Club, Tuesdays" }.Concat(FixedItems), MenuTexts());
+        Assert.Equal(new[] { "Club, Tuesdays", "club@gmail.com", "c1ub" }, AccountData.LoadEncryptedData(SettingFile)[2]);
     }
 
     [Fact]

@@ -239,9 +239,22 @@ namespace GMail
                     while ((text = sr.ReadLine()) != null)
                     {
                         string[] splittedText = text.Split(',');
-                        loadedData.title.Add(splittedText[0]);
-                        loadedData.userName.Add(DecryptString(splittedText[1], AccountData.ENCRYPT_KEY));
-                        loadedData.password.Add(DecryptString(splittedText[2], AccountData.ENCRYPT_KEY));
+                        // A title may hold commas: the two encrypted fields are the last two.
+                        int t = Math.Max(splittedText.Length - 2, 1);
+                        string userName, password;
+                        try
+                        {
+                            userName = DecryptString(splittedText[t], AccountData.ENCRYPT_KEY);
+                            password = DecryptString(splittedText[t + 1], AccountData.ENCRYPT_KEY);
+                        }
+                        catch
+                        {
+                            // A line that cannot be read is skipped; the other accounts still load.
+                            continue;
+                        }
+                        loadedData.title.Add(string.Join(",", splittedText, 0, t));
+                        loadedData.userName.Add(userName);
+                        loadedData.password.Add(password);
                     }
                 }
                 return loadedData;

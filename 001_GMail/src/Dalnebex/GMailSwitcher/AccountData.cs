@@ -180,13 +180,21 @@ namespace Dalnebex.GMailSwitcher {
                         while((line = sr.ReadLine()) != null){
                             if (line == string.Empty) { break; }
                             string[] tokens = line.Split(',');
-                            accounts.title.Add(tokens[0]);     
-                            accounts.userName.Add(DecryptString(
-                                tokens[1], "ENCRYPTION_KEY_PLACEHOLDER"));
-                            accounts.password.Add(DecryptString(
-                                tokens[2], "ENCRYPTION_KEY_PLACEHOLDER"));
+                            // A title may hold commas: the fields after it are counted from the end.
+                            int t = Math.Max(tokens.Length - 3, 1);
+                            string userName, password;
+                            try {
+                                userName = DecryptString(tokens[t], "ENCRYPTION_KEY_PLACEHOLDER");
+                                password = DecryptString(tokens[t + 1], "ENCRYPTION_KEY_PLACEHOLDER");
+                            } catch {
+                                // A line that cannot be read is skipped; the other accounts still load.
+                                continue;
+                            }
+                            accounts.title.Add(string.Join(",", tokens, 0, t));
+                            accounts.userName.Add(userName);
+                            accounts.password.Add(password);
                             try{
-                                accounts.domain.Add(tokens[3]);
+                                accounts.domain.Add(tokens[t + 2]);
                             } catch {
                                 // 古いデータファイルには
                                 // ドメイン情報が存在しないためエラーが発生する

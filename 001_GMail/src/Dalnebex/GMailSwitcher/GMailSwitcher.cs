@@ -284,7 +284,13 @@ namespace Dalnebex.GMailSwitcher
                 si.RedirectStandardOutput = true;
                 si.RedirectStandardError = true;
 
-                Process.Start(si);
+                Process helper = Process.Start(si);
+                // The redirected output is read and dropped so that the helper never blocks on a
+                // full pipe, and the process is released once it exits.
+                helper.BeginOutputReadLine();
+                helper.BeginErrorReadLine();
+                helper.EnableRaisingEvents = true;
+                helper.Exited += delegate { helper.Dispose(); };
             }
             catch (Exception se)
             {
