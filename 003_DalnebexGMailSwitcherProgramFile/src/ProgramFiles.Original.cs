@@ -80,6 +80,7 @@ namespace Dalnebex.GMailSwitcher_ProgramFiles
                 }
 
                 // Gmailを開いているIEのウィンドウがなかったら新規ウィンドウを作成
+                bool isNewWindow = (null == browser);
                 if (null == browser)
                 {
                     // A new window stays hidden until Visible is set below.
@@ -99,7 +100,9 @@ namespace Dalnebex.GMailSwitcher_ProgramFiles
                 browser.Navigate2(ref URL, ref arg3, ref arg4, ref arg6, ref POST_HEADER);
 
                 // 読み込みが完了している場合
-                if (SHDocVw.tagREADYSTATE.READYSTATE_COMPLETE == browser.ReadyState)
+                // Only a window opened here is quit: a reused window still reports its earlier
+                // page as complete until the asynchronous navigation begins.
+                if (isNewWindow && SHDocVw.tagREADYSTATE.READYSTATE_COMPLETE == browser.ReadyState)
                 {
                     // IEを終了する
                     browser.Quit();
