@@ -98,6 +98,13 @@ public class InstallerTests : IDisposable
         Assert.True(KeyExists(Registry.ClassesRoot, "Dalnebex.GMailSwitcher.GMailSwitcher"));
         Assert.True(KeyExists(Registry.LocalMachine, PolicyKey + @"\{02c4dd32-4c7d-4f33-800d-739e6137dd5c}"));
         Assert.Equal(new[] { "BandObjectsLib.dll", "GMailSwitcher.dll", "Interop.SHDocVw.dll" }, GacFiles());
+
+        // A helper that cannot be copied fails the install, which rolls back what it did.
+        Directory.Delete(Consts.SWITCHER_PROGRAM_PATH, true);
+        File.WriteAllText(Consts.SWITCHER_PROGRAM_PATH, "");
+        Assert.Equal("エラー", Confirm("btnInstall"));
+        Assert.Contains("プログラムファイルのコピー失敗", Result);
+        Assert.Empty(GacFiles());
     }
 
     [Fact]

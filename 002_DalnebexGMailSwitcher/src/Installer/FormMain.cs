@@ -90,7 +90,7 @@ namespace Dalnebex.GMailSwitcher.Installer
             System.EnterpriseServices.Internal.Publish p = new System.EnterpriseServices.Internal.Publish();
             String windir = System.IO.Path.Combine(
 
-                Environment.GetEnvironmentVariable("SystemRoot"), @"assembly\gac_32\"); ;
+                Environment.GetEnvironmentVariable("SystemRoot"), @"assembly\gac_msil\"); ;
 
             //	旧タイプのアセンブリの登録削除
             RegAsm.UnRegisterAssembly(Consts.OLD_DLL_V1_GMAIL);
@@ -263,11 +263,15 @@ namespace Dalnebex.GMailSwitcher.Installer
                 //	コピー
                 File.Copy(Consts.ORIGINAL_OPEN_GMAIL, Consts.PROGRAM_OPEN_GMAIL, true);
                 // Overwrite is true so a reinstall replaces existing copies. A copy failure is
-                // silent and does not set hasErrorOccurred.
+                // an error and goes to the result box.
                 File.Copy(Consts.ORIGINAL_PROGRAM_INTEROP, Consts.PROGRAM_INTEROP_DLL, true);
             }
-            catch
-            { }
+            catch (Exception ex)
+            {
+                hasErrorOccurred = true;
+                textResult.Text += "プログラムファイルのコピー失敗．\r\n";
+                textResult.Text += ex.Message + "\r\n\r\n";
+            }
 
             //	レジストリ権限
             AddPermission();

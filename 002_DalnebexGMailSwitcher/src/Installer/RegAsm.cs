@@ -30,6 +30,7 @@ namespace Dalnebex.GMailSwitcher.Installer
             OutputString = p.StandardOutput.ReadToEnd();
 
             p.WaitForExit();
+            p.Close();
 
             if (ErrorString == null || ErrorString.Length == 0)
                 return true;
@@ -54,6 +55,7 @@ namespace Dalnebex.GMailSwitcher.Installer
             OutputString = p.StandardOutput.ReadToEnd();
 
             p.WaitForExit();
+            p.Close();
 
             if (ErrorString == null || ErrorString.Length == 0)
                 return true;
