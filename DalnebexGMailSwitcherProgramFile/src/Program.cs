@@ -88,16 +88,16 @@ namespace Dalnebex.GMailSwitcher_ProgramFiles
                 }
 
                 // 初期化
-                object arg3 = null;
-                object arg4 = null;
+                object flags = null;
+                object targetFrameName = null;
                 // Header lines for Navigate2 must end in CRLF.
                 object POST_HEADER = "Content-Type: application/x-www-form-urlencoded\r\n";
                 // The body is already percent-escaped, so ASCII bytes lose nothing; passing bytes
                 // here makes Navigate2 send a POST instead of a GET.
-                object arg6 = System.Text.Encoding.ASCII.GetBytes(POST_DATA);
+                object postBytes = System.Text.Encoding.ASCII.GetBytes(POST_DATA);
 
                 // Googleのログインページを開く
-                browser.Navigate2(ref URL, ref arg3, ref arg4, ref arg6, ref POST_HEADER);
+                browser.Navigate2(ref URL, ref flags, ref targetFrameName, ref postBytes, ref POST_HEADER);
 
                 // 読み込みが完了している場合
                 // Only a window opened here is quit: a reused window still reports its earlier
