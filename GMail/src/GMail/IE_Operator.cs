@@ -48,7 +48,7 @@ namespace GMail
             ie.Navigate2(ref openURL, ref obj, ref obj, ref PostData, ref Header);
 
             //ログイン後の処理
-            this.WaitDuaringBusy((InternetExplorerClass)ie);
+            this.WaitDuaringBusy(ie);
             Thread.Sleep(500);
         }
 

@@ -253,7 +253,7 @@ namespace Dalnebex.GMailSwitcher
             // Menu position equals account index, so the loop index is the account index.
             for (; buttonItemIndex < account.Count; buttonItemIndex++)
             {
-                if ((object)toolStripDropDownGMail.DropDownItems[buttonItemIndex] == sender)
+                if (toolStripDropDownGMail.DropDownItems[buttonItemIndex] == sender)
                 {
                     break;
                 }
