@@ -111,10 +111,10 @@ namespace Dalnebex.GMailSwitcher {
             byte[] decBuff = Convert.FromBase64String(str);
             MemoryStream encStream = new MemoryStream(decBuff);
             // 復号オブジェクトの作成
-            ICryptoTransform encryptor = des.CreateDecryptor();
+            ICryptoTransform decryptor = des.CreateDecryptor();
             // 暗号ストリームの作成
             CryptoStream cryptStream = new CryptoStream(encStream, 
-                encryptor, CryptoStreamMode.Read);
+                decryptor, CryptoStreamMode.Read);
             // 復号処理
             StreamReader sr = new StreamReader(cryptStream, Encoding.UTF8);
             string output = sr.ReadToEnd();
