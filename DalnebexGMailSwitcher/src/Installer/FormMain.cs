@@ -64,15 +64,14 @@ namespace Dalnebex.GMailSwitcher.Installer
         {
             bool hasErrorOccurred = false;
 
+            // Each flag records a step that succeeded, so that on failure only those steps are
+            // rolled back.
             bool isBandObjectGacInstalled = false;
             bool isGMailGacInstalled = false;
             bool isIEInteropGacInstalled = false;
             bool isBandObjectRegistered = false;
             bool isGMailRegistered = false;
             bool isIEInteropRegistered = false;
-            // Each flag records a step that succeeded, so that on failure only those steps are
-            // rolled back.
-            bool isInhibittedRegistry = false;
 
             //	パス確認
             if (!System.IO.File.Exists(Consts.ORIGINAL_BANDOBJECT)
@@ -88,9 +87,8 @@ namespace Dalnebex.GMailSwitcher.Installer
             textResult.Text = String.Empty;
 
             System.EnterpriseServices.Internal.Publish p = new System.EnterpriseServices.Internal.Publish();
-            String windir = System.IO.Path.Combine(
-
-                Environment.GetEnvironmentVariable("SystemRoot"), @"assembly\gac_msil\"); ;
+            String gacMsilDir = System.IO.Path.Combine(
+                Environment.GetEnvironmentVariable("SystemRoot"), @"assembly\gac_msil\");
 
             //	旧タイプのアセンブリの登録削除
             RegAsm.UnRegisterAssembly(Consts.OLD_DLL_V1_GMAIL);
@@ -133,14 +131,14 @@ namespace Dalnebex.GMailSwitcher.Installer
             try
             {
                 //アセンブリファイルが存在すればアセンブリを削除する
-                if (System.IO.File.Exists(windir + @"GMailSwitcher\1.0.0.0__ffdc4657f9a00288\GMailSwitcher.dll"))
+                if (System.IO.File.Exists(gacMsilDir + @"GMailSwitcher\1.0.0.0__ffdc4657f9a00288\GMailSwitcher.dll"))
                 {
                     // This handles a GAC entry that GacRemove left behind. The file goes first,
                     // then its version folder, then the name folder, because a non-recursive
                     // Directory.Delete needs an empty directory.
-                    System.IO.File.Delete(windir + @"GMailSwitcher\1.0.0.0__ffdc4657f9a00288\GMailSwitcher.dll");
-                    System.IO.Directory.Delete(windir + @"GMailSwitcher\1.0.0.0__ffdc4657f9a00288");
-                    System.IO.Directory.Delete(windir + @"GMailSwitcher");
+                    System.IO.File.Delete(gacMsilDir + @"GMailSwitcher\1.0.0.0__ffdc4657f9a00288\GMailSwitcher.dll");
+                    System.IO.Directory.Delete(gacMsilDir + @"GMailSwitcher\1.0.0.0__ffdc4657f9a00288");
+                    System.IO.Directory.Delete(gacMsilDir + @"GMailSwitcher");
                 }
             }
             catch
@@ -148,11 +146,11 @@ namespace Dalnebex.GMailSwitcher.Installer
             try
             {
                 //アセンブリファイルが存在すればアセンブリを削除する
-                if (System.IO.File.Exists(windir + @"Interop.SHDocVw\1.1.0.0__ffdc4657f9a00288\Interop.SHDocVw.dll"))
+                if (System.IO.File.Exists(gacMsilDir + @"Interop.SHDocVw\1.1.0.0__ffdc4657f9a00288\Interop.SHDocVw.dll"))
                 {
-                    System.IO.File.Delete(windir + @"Interop.SHDocVw\1.1.0.0__ffdc4657f9a00288\Interop.SHDocVw.dll");
-                    System.IO.Directory.Delete(windir + @"Interop.SHDocVw\1.1.0.0__ffdc4657f9a00288");
-                    System.IO.Directory.Delete(windir + @"Interop.SHDocVw");
+                    System.IO.File.Delete(gacMsilDir + @"Interop.SHDocVw\1.1.0.0__ffdc4657f9a00288\Interop.SHDocVw.dll");
+                    System.IO.Directory.Delete(gacMsilDir + @"Interop.SHDocVw\1.1.0.0__ffdc4657f9a00288");
+                    System.IO.Directory.Delete(gacMsilDir + @"Interop.SHDocVw");
                 }
             }
             catch
@@ -160,11 +158,11 @@ namespace Dalnebex.GMailSwitcher.Installer
             try
             {
                 //アセンブリファイルが存在すればアセンブリを削除する
-                if (System.IO.File.Exists(windir + @"BandObjectsLib\1.0.0.0__ffdc4657f9a00288\BandObjectsLib.dll"))
+                if (System.IO.File.Exists(gacMsilDir + @"BandObjectsLib\1.0.0.0__ffdc4657f9a00288\BandObjectsLib.dll"))
                 {
-                    System.IO.File.Delete(windir + @"BandObjectsLib\1.0.0.0__ffdc4657f9a00288\BandObjectsLib.dll");
-                    System.IO.Directory.Delete(windir + @"BandObjectsLib\1.0.0.0__ffdc4657f9a00288");
-                    System.IO.Directory.Delete(windir + @"BandObjectsLib");
+                    System.IO.File.Delete(gacMsilDir + @"BandObjectsLib\1.0.0.0__ffdc4657f9a00288\BandObjectsLib.dll");
+                    System.IO.Directory.Delete(gacMsilDir + @"BandObjectsLib\1.0.0.0__ffdc4657f9a00288");
+                    System.IO.Directory.Delete(gacMsilDir + @"BandObjectsLib");
                 }
             }
             catch
@@ -348,8 +346,8 @@ namespace Dalnebex.GMailSwitcher.Installer
         /// </summary>
         private void UninstallDlls()
         {
-            String windir = System.IO.Path.Combine(
-                Environment.GetEnvironmentVariable("SystemRoot"), @"assembly\gac_msil\"); ;
+            String gacMsilDir = System.IO.Path.Combine(
+                Environment.GetEnvironmentVariable("SystemRoot"), @"assembly\gac_msil\");
             bool hasErrorOccurred = false;
 
             if (!File.Exists(Consts.ORIGINAL_GMAIL)
@@ -408,9 +406,9 @@ namespace Dalnebex.GMailSwitcher.Installer
                 try
                 {
                     //	アセンブリを直接削除
-                    System.IO.File.Delete(windir + @"GMailSwitcher\1.0.0.0__ffdc4657f9a00288\GMailSwitcher.dll");
-                    System.IO.Directory.Delete(windir + @"GMailSwitcher\1.0.0.0__ffdc4657f9a00288");
-                    System.IO.Directory.Delete(windir + @"GMailSwitcher");
+                    System.IO.File.Delete(gacMsilDir + @"GMailSwitcher\1.0.0.0__ffdc4657f9a00288\GMailSwitcher.dll");
+                    System.IO.Directory.Delete(gacMsilDir + @"GMailSwitcher\1.0.0.0__ffdc4657f9a00288");
+                    System.IO.Directory.Delete(gacMsilDir + @"GMailSwitcher");
                     textResult.Text += "GMailSwitcher.dll GACからの削除完了．\r\n\r\n";
                 }
                 catch
@@ -435,9 +433,9 @@ namespace Dalnebex.GMailSwitcher.Installer
                 try
                 {
                     //	アセンブリを直接削除
-                    System.IO.File.Delete(windir + @"Interop.SHDocVw\1.1.0.0__ffdc4657f9a00288\Interop.SHDocVw.dll");
-                    System.IO.Directory.Delete(windir + @"Interop.SHDocVw\1.1.0.0__ffdc4657f9a00288");
-                    System.IO.Directory.Delete(windir + @"Interop.SHDocVw");
+                    System.IO.File.Delete(gacMsilDir + @"Interop.SHDocVw\1.1.0.0__ffdc4657f9a00288\Interop.SHDocVw.dll");
+                    System.IO.Directory.Delete(gacMsilDir + @"Interop.SHDocVw\1.1.0.0__ffdc4657f9a00288");
+                    System.IO.Directory.Delete(gacMsilDir + @"Interop.SHDocVw");
                     textResult.Text += "Interop.SHDocVw.dll GACからの削除完了．\r\n\r\n";
                 }
                 catch
@@ -462,9 +460,9 @@ namespace Dalnebex.GMailSwitcher.Installer
                 try
                 {
                     //	アセンブリを直接削除
-                    System.IO.File.Delete(windir + @"BandObjectsLib\1.0.0.0__ffdc4657f9a00288\BandObjectsLib.dll");
-                    System.IO.Directory.Delete(windir + @"BandObjectsLib\1.0.0.0__ffdc4657f9a00288");
-                    System.IO.Directory.Delete(windir + @"BandObjectsLib");
+                    System.IO.File.Delete(gacMsilDir + @"BandObjectsLib\1.0.0.0__ffdc4657f9a00288\BandObjectsLib.dll");
+                    System.IO.Directory.Delete(gacMsilDir + @"BandObjectsLib\1.0.0.0__ffdc4657f9a00288");
+                    System.IO.Directory.Delete(gacMsilDir + @"BandObjectsLib");
                     textResult.Text += "BandObjectsLib.dll GACからの削除完了．\r\n\r\n";
                 }
                 catch
