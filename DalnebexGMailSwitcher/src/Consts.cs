@@ -22,7 +22,7 @@ namespace Dalnebex.GMailSwitcher
         /// already ends with one.
         /// </summary>
         internal static readonly string SETTING_DIR_PATH = String.Format("{0}\\{1}", Environment.GetFolderPath(Environment.SpecialFolder.Favorites).TrimEnd('\\'), SETTING_DIR_NAME);
-        internal static readonly string SETTING_FILE_PATH = SETTING_DIR_PATH + "\\gaccount.config";
+        internal static readonly string SETTING_FILE_PATH = SETTING_DIR_PATH + "\\" + SETTING_FILENAME_BASE;
         /// <summary>
         /// The program folder is Program Files\company\program. Uninstall deletes both levels, the
         /// inner one first.
